@@ -1,0 +1,7 @@
+namespace GALLEZA.JobHandler.Contracts
+{
+    public class Response
+    {
+        public object d { get; set; }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Runtime.InteropServices;
+using DryTools.Execution;
+using Microsoft.JScript;
+using GALLEZA.Core.Logging;
+using Exception = System.Exception;
+using GALLEZA.Core.Misc;
+using GALLEZA.Service.Client;
+
+namespace GALLEZA.JobHandler
+{
+    [ComVisible(true)]
+    public class EventHandler : IEventHandler
+    {
+        private readonly JobHandler _jobHander;
+        private System.Action<string, string> _callback;
+
+        public System.Action<string, string> Callback
+        {
+            set
+            {
+                if (value != null)
+                {
+                    _callback = value;
+                }
+            }
+        }
+
+        public EventHandler()
+        {
+            _jobHander = new JobHandler(AnalyticsServiceAgentClientFactory.Create());
+            _jobHander.Successful += OnSuccessful;
+        }
+
+        public void RunJob(string input)
+        {
+            try
+            {
+                _jobHander.RunJob(input);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
+        }
+
+        public void Reset()
+        {
+            _callback = null;
+        }
+
+        private void OnSuccessful(string result, string job)
+        {
+            try
+            {
+                var rs = GlobalObject.escape(result);
+                _callback(rs, GlobalObject.escape(job));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex);
+            }
+        }
+    }
+}
