@@ -3,7 +3,6 @@ using DryTools.Execution;
 using Microsoft.JScript;
 using GALLEZA.Core.Logging;
 using Exception = System.Exception;
-using GALLEZA.Core.Misc;
 using GALLEZA.Service.Client;
 
 namespace GALLEZA.JobHandler

@@ -1,0 +1,8 @@
+namespace GALLEZA.Service.Client
+{
+    public interface IServiceAgentClient
+    {
+        string GetRTParameter();
+        string GetSymbolTypes();
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALLEZA.Core.Help
+{
+    public interface IHelpProvider
+    {
+    }
+
+    public class HelpProvider : IHelpProvider
+    {
+    }
+}
