@@ -51,8 +51,7 @@ namespace GALLEZA.JobHandler
         {
             try
             {
-                var rs = GlobalObject.escape(result);
-                _callback(rs, GlobalObject.escape(job));
+                _callback(GlobalObject.escape(result), GlobalObject.escape(job));
             }
             catch (Exception ex)
             {

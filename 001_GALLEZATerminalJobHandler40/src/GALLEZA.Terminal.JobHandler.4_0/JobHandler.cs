@@ -21,10 +21,6 @@ namespace GALLEZA.JobHandler
 
         public delegate void JetSuccessHander(string result, string job, string channel);
 
-        private delegate ServiceResponse ExecuteOp(string request);
-
-        private delegate ServiceResponse JetExecuteOp(string request, string channel);
-
         public HtmlDocument Document { get; set; }
         private readonly IServiceAgentClient _agentClient;
 
@@ -44,15 +40,8 @@ namespace GALLEZA.JobHandler
 
         public void RunJob(string request)
         {
-            var callBack = new System.Action<ServiceResponse>(CallBackMethod);
-            var exejob = new ExecuteOp(ExecuteJob);
-
-            Run.Async(() => exejob(request),
-                      r =>
-                      {
-                          callBack(r.Result.Value);
-                          return;
-                      });
+            Run.Async(() => ExecuteJob(request),
+                      r => CallBackMethod(r.Result.Value));
         }
 
         public ServiceResponse ExecuteJob(string request)
@@ -87,15 +76,8 @@ namespace GALLEZA.JobHandler
 
         public void RunJob(string request, string channel)
         {
-            var callBack = new System.Action<ServiceResponse>(JetCallBackMethod);
-            var exejob = new JetExecuteOp(ExecuteJob);
-
-            Run.Async(() => exejob(request, channel),
-                      r =>
-                      {
-                          callBack(r.Result.Value);
-                          return;
-                      });
+            Run.Async(() => ExecuteJob(request, channel),
+                      r => JetCallBackMethod(r.Result.Value));
         }
 
         public ServiceResponse ExecuteJob(string request, string channel)
