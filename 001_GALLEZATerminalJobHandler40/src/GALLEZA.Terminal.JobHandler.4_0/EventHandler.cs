@@ -10,7 +10,7 @@ namespace GALLEZA.JobHandler
     [ComVisible(true)]
     public class EventHandler : IEventHandler
     {
-        private readonly JobHandler _jobHander;
+        private readonly JobHandler _jobHandler;
         private System.Action<string, string> _callback;
 
         public System.Action<string, string> Callback
@@ -26,15 +26,15 @@ namespace GALLEZA.JobHandler
 
         public EventHandler()
         {
-            _jobHander = new JobHandler(AnalyticsServiceAgentClientFactory.Create());
-            _jobHander.Successful += OnSuccessful;
+            _jobHandler = new JobHandler(AnalyticsServiceAgentClientFactory.Create());
+            _jobHandler.Successful += OnSuccessful;
         }
 
         public void RunJob(string input)
         {
             try
             {
-                _jobHander.RunJob(input);
+                _jobHandler.RunJob(input);
             }
             catch (Exception ex)
             {

@@ -171,15 +171,15 @@ namespace GALLEZA.JobHandler
             return _agentClient.GetSymbolTypes();
         }
 
-        public static Dbi GetScreenDpi()
+        public static Dpi GetScreenDpi()
         {
-            Dbi dbiObj = new Dbi();
+            Dpi dpi = new Dpi();
             try
             {
                 Form test = new Form();
                 Graphics g = test.CreateGraphics();
-                dbiObj.Dpix = g.DpiX;
-                dbiObj.Dpiy = g.DpiY;
+                dpi.Dpix = g.DpiX;
+                dpi.Dpiy = g.DpiY;
                 test.Dispose();
 
             }
@@ -187,7 +187,7 @@ namespace GALLEZA.JobHandler
             {
                 Log.Error(exception);
             }
-            return dbiObj;
+            return dpi;
         }
 
         private void CallBackMethod(ServiceResponse response)
@@ -226,7 +226,7 @@ namespace GALLEZA.JobHandler
         }
     }
 
-    public class Dbi
+    public class Dpi
     {
         public float Dpix { get; set; }
         

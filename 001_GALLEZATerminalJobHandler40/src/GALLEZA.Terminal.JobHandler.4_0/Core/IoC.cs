@@ -7,7 +7,7 @@ namespace GALLEZA.Core.Composition
     {
         private static IServiceLocator _serviceLocator;
 
-        public static void Initalize(IServiceLocator serviceLocator)
+        public static void Initialize(IServiceLocator serviceLocator)
         {
             _serviceLocator = serviceLocator;
         }

@@ -38,7 +38,7 @@ namespace GALLEZA.Agents.Bootstrapping
                     _serviceLocator.Container.Configure(new FrameworkServicesContainerConfigurator(frameworkServices));  // Make sure to register the common framework services
 
                     // Setup IoC
-                    GALLEZA.Core.Composition.IoC.Initalize(_serviceLocator);
+                    GALLEZA.Core.Composition.IoC.Initialize(_serviceLocator);
                 }
 
                 _serviceLocator.Container.Configure(containerConfigurators);
